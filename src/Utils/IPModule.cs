@@ -8,6 +8,7 @@ namespace BraroNia.Utils
     public interface IPModule
     {
         /// 取 IP_Port
+        /// Returns a host and port pair; ping requests a reachability check before choosing.
         /// <param name="ipdata">IP数据</param>
         /// <param name="orginIP_Port">原本的连接地址</param>
         /// <param name="ping">ping</param>
