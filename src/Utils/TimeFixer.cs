@@ -52,12 +52,14 @@ namespace BraroNia.Utils
 
         public void Destroy()
         {
+            RunLocalTimer?.Dispose();
+            FixLocalTimer?.Dispose();
         }
 
         private async void RunLocalTime(object source, System.Timers.ElapsedEventArgs e)
         {
-            // Adds the interval on every tick, approximating the seconds elapsed since the timers
-            // started.
+            // Adds the interval on every tick, approximating the seconds elapsed since the last
+            // successful sync.
             PassSeconds += RunLocalIntervalSecond;
             // Nothing is compared until a server time has been recorded.
             if (Net2LocalTime.netDateNow != default|| Net2LocalTime.localDateNowTime != default)
@@ -98,6 +100,7 @@ namespace BraroNia.Utils
                 // Pairs the server time with the local time at receipt, so the elapsed time since
                 // sync is DateTime.Now minus localDateNowTime.
                 Net2LocalTime = (getTimeResult.datetimeNow, DateTime.Now);
+                PassSeconds = 0;
                 return getTimeResult;
             }
             // On failure the previous pair is kept, and local now is returned with false.
