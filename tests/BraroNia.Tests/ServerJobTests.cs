@@ -149,6 +149,7 @@ namespace BraroNia.Tests
             }
             finally
             {
+                TimeFixer.Instance.Destroy();
                 Console.SetOut(console);
             }
             Assert.True(synced());
