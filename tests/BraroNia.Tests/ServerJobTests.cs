@@ -93,13 +93,13 @@ namespace BraroNia.Tests
         {
             var silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
-            AsyncHttpAgentConfig.TimeOutMilliseconds = 300;
             AsyncHttpAgentConfig.ProxySetting = ("127.0.0.1", port);
             try
             {
                 // Through the proxy, the unresolvable host is never looked up: the stand-in refuses it.
                 Assert.Null(await Singleton<HttpRpcClientFactory>.Instance.Create("gateway.invalid", (ushort)80).GetAsync("timestamp"));
                 AsyncHttpAgentConfig.ProxySetting = default;
+                AsyncHttpAgentConfig.TimeOutMilliseconds = 300;
                 var agent = Singleton<HttpRpcClientFactory>.Instance.Create("127.0.0.1", (ushort)((IPEndPoint)silent.LocalEndpoint).Port);
                 await Assert.ThrowsAsync<TaskCanceledException>(() => agent.GetAsync("timestamp"));
             }
