@@ -5,6 +5,7 @@ namespace BraroNia.Utils
     using System.Threading.Tasks;
     using BraroNia.Common;
     using BraroNia.Log;
+    using BraroNia.Net;
     using BraroNia.Net.Http;
 
     public class CommonSvrIPModule : IPModule
@@ -20,10 +21,10 @@ namespace BraroNia.Utils
             // datas[1] is the gateway "ip:port". Fewer than two parts throws
             // IndexOutOfRangeException.
             string[] datas = extra.Split(' ');
-            var data = IPUtil.ParseToIP_Port(datas[1]);
-            var client = Singleton<HttpRpcClientFactory>.Instance.Create(data.ip, data.port);
+            var gateway = IPUtil.ParseToIP_Port(datas[1]);
+            var client = Singleton<HttpRpcClientFactory>.Instance.Create(gateway.ip, gateway.port);
             var pack = await client.CallRpc(
-                13,
+                (ushort)RpcEnum.Rpc_get_meta,
                 buf =>
                 {
                     buf.WriteString(datas[0]);
@@ -37,17 +38,17 @@ namespace BraroNia.Utils
                 string ip = pack.ReadString();
                 ushort port = pack.ReadUInt16();
                 Singleton<LogHelper>.Instance.Log(string.Format("CommonSvrIPModule GetIPData pack data {0},{1},{2}", svrId, ip, port));
-                string data1 = string.Format("{0}:{1}", ip, port);
+                string ipData = string.Format("{0}:{1}", ip, port);
                 // ":0" means an empty ip with port 0. It is logged but still returned, and
                 // GetIP_Port treats it as no address.
-                if (data1 == ":0")
+                if (ipData == ":0")
                 {
-                    Singleton<LogHelper>.Instance.LogError($"cannot get {datas[0]} svr from {data}");
+                    Singleton<LogHelper>.Instance.LogError($"cannot get {datas[0]} svr from {gateway}");
                 }
-                return data1;
+                return ipData;
             }
             // A null reply gives string.Empty, which parses to the default (null, 0).
-            Singleton<LogHelper>.Instance.LogError($"cannot get {datas[0]} svr from {data}");
+            Singleton<LogHelper>.Instance.LogError($"cannot get {datas[0]} svr from {gateway}");
             return string.Empty;
         }
 
