@@ -33,7 +33,7 @@ namespace BraroNia.Utils
         /// </summary>
         public async void Start()
         {
-            var getNetTimeResult = await this.GetNetTime();
+            await this.GetNetTime();
 
             // Intervals are in milliseconds: 1 * 1000 = 1000 ms per tick, and 1800 * 1000 =
             // 1,800,000 ms, which is every 30 minutes.
@@ -76,7 +76,7 @@ namespace BraroNia.Utils
         }
         private async void FixLocalTime(object source, System.Timers.ElapsedEventArgs e)
         {
-            var result = await GetNetTime();
+            await GetNetTime();
         }
 
         /// <summary>
